@@ -8,7 +8,7 @@ public class Item : MonoBehaviour {
     public float slowSpeed = 5;
     public float fastSpeed = 10;
     public float minimalPlayerProximity = 2;
-    private List<GameObject> playersConneted = new List<GameObject>();
+    private List<GameObject> playersConnected = new List<GameObject>();
     private MotherShip motherShip;
     private NavMeshAgent agent;
     private Vector3 dir;
@@ -23,24 +23,24 @@ public class Item : MonoBehaviour {
     void Update() {
         switch (type) {
             case ItemType.Heavy:
-                if (playersConneted.Count == 2) {
+                if (playersConnected.Count == 2) {
                     MoveTowardsMotherShip(slowSpeed);
                 }
                 break;
             case ItemType.Light:
-                if (playersConneted.Count == 1) {
+                if (playersConnected.Count == 1) {
                     MoveTowardsMotherShip(slowSpeed);
                 }
-                else if (playersConneted.Count == 2) {
+                else if (playersConnected.Count == 2) {
                     MoveTowardsMotherShip(fastSpeed);
                 }
                 break;
 
         }
         CheckMotherShipProximity();
-        for (int i = playersConneted.Count - 1; i >= 0; i--) {
-            if (playersConneted[i].GetComponent<Player>().IsAlive() == false) {
-                playersConneted.RemoveAt(i);
+        for (int i = playersConnected.Count - 1; i >= 0; i--) {
+            if (playersConnected[i].GetComponent<Player>().IsAlive() == false) {
+                playersConnected.RemoveAt(i);
             }
         }
     }
@@ -69,16 +69,16 @@ public class Item : MonoBehaviour {
     }
     void OnTriggerEnter(Collider collider) {
         if (collider.transform.tag == "Player") {
-            if (!playersConneted.Contains(collider.gameObject)) {
-                playersConneted.Add(collider.gameObject);
+            if (!playersConnected.Contains(collider.gameObject)) {
+                playersConnected.Add(collider.gameObject);
                 Debug.Log("Adding player");
             }
         }
     }
     void OnTriggerExit(Collider collider) {
         if (collider.transform.tag == "Player") {
-            if (playersConneted.Contains(collider.gameObject)) {
-                playersConneted.Remove(collider.gameObject);
+            if (playersConnected.Contains(collider.gameObject)) {
+                playersConnected.Remove(collider.gameObject);
             }
         }
         Debug.Log("Remove player");
