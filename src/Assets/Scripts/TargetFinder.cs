@@ -18,7 +18,7 @@ public class TargetFinder : MonoBehaviour
             float dist = Vector3.Distance(this.transform.position, go.transform.position);
             if (closest == null) {
                 closest = go;
-                closestDist = Vector3.Distance(this.transform.position, go.transform.position);
+                closestDist = dist;
             }
 
             else if (dist < closestDist) {
